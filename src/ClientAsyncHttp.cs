@@ -150,8 +150,8 @@ public class ClientAsyncHttp : MonoBehaviour
         {
             // A non-OK status still counts as a response and is delivered with an empty body and
             // code 0.
-            _isResponseTriggered = true;
             _responseString = string.Empty;
+            _isResponseTriggered = true;
             CSharpUtils.LogFormat("<color=yellow>接收请求失败，状态{0}</color>", response.StatusCode);
         }
     }
