@@ -16,7 +16,7 @@ public static class Program
     {
         if ((args.Length == 2 || args.Length == 3) && args[0] == "http")
         {
-            Http(args[1], args.Skip(2).Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToArray());
+            Http(args[1], args.ElementAtOrDefault(2));
         }
         else if (args.Length == 3 && args[0] == "bloom")
         {
@@ -52,7 +52,7 @@ public static class Program
         return effect;
     }
 
-    private static void Http(string url, float[] timeOut)
+    private static void Http(string url, string timeOut)
     {
         bool done = false;
         Action<string, int> callback = (body, code) =>
@@ -60,7 +60,7 @@ public static class Program
             Console.WriteLine("code {0}, body: {1}", code, body);
             done = true;
         };
-        ClientAsyncHttp http = timeOut.Length == 0 ? ClientAsyncHttp.Create(url, callback) : ClientAsyncHttp.Create(url, callback, timeOut[0]);
+        ClientAsyncHttp http = timeOut == null ? ClientAsyncHttp.Create(url, callback) : ClientAsyncHttp.Create(url, callback, float.Parse(timeOut, CultureInfo.InvariantCulture));
         http.Request();
         while (!done)
         {
