@@ -127,7 +127,6 @@ public class ClientAsyncHttp : MonoBehaviour
         catch (Exception ex)
         {
 			CSharpUtils.LogFormat("GetRequestStreamCallback Failed! {0}", ex);
-            throw ex;
 		}
 	}
 

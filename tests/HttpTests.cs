@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -56,6 +57,24 @@ public class HttpTests
         Capture.Lines(() => RunFrames(http));
 
         Assert.Equal((string.Empty, 0, 1), (_body, _code, _calls));
+    }
+
+    [Fact]
+    public void ErrorStatusTimesOutAndTheExampleGoesOn()
+    {
+        ProcessStartInfo start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.exe") + " http " + Serve("404 Not Found", "") + " 0.5")
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true,
+        };
+        using (Process example = Process.Start(start))
+        {
+            string output = example.StandardOutput.ReadToEnd();
+            example.WaitForExit();
+
+            Assert.Equal(0, example.ExitCode);
+            Assert.Contains("code 1, body: ", output);
+        }
     }
 
     private void Callback(string body, int code)
