@@ -27,7 +27,7 @@ public class ClientAsyncHttp : MonoBehaviour
     private float _timeOut;
 
 	[SerializeField]
-	private bool _isResponseTriggered;
+	private volatile bool _isResponseTriggered;
 
 	[SerializeField]
 	private bool _isTimeOutTriggered;
@@ -152,6 +152,7 @@ public class ClientAsyncHttp : MonoBehaviour
             _responseString = string.Empty;
             _isResponseTriggered = true;
             CSharpUtils.LogFormat("<color=yellow>接收请求失败，状态{0}</color>", response.StatusCode);
+            response.Close();
         }
     }
 }
