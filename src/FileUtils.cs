@@ -189,9 +189,9 @@ public class FileUtils : Singleton<FileUtils>
                 foreach (FileInfo itemFile in files)
                 {
                     string fileFullName = itemFile.FullName;
-                    // Cuts the absolute path at its first "Asset" to give a project-relative path,
-                    // then turns backslashes into slashes.
-                    int index = fileFullName.IndexOf("Asset");
+                    // Cuts the absolute path at its first folder named "Assets" to give a
+                    // project-relative path, then turns backslashes into slashes.
+                    int index = fileFullName.IndexOf(Path.DirectorySeparatorChar + "Assets" + Path.DirectorySeparatorChar) + 1;
                     fileFullName = fileFullName.Remove(0, index);
                     fileFullName = fileFullName.Replace('\\', '/');
                     fileFullName = fileFullName.ToLower();
