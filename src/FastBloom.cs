@@ -21,15 +21,15 @@ public class FastBloom : PostEffectBase
         shader = Shader.Find("Custom/PostEffect/FastBloom");
 	}
 
-    void OnRenderImage (RenderTexture sourseTex, RenderTexture destTex)
+    void OnRenderImage (RenderTexture sourceTex, RenderTexture destTex)
     {
         // Either value at zero skips the effect and copies the source straight through, so no
         // temporary textures are taken that frame.
         if (threshold != 0 && intensity != 0)
         {
             // Bloom runs at quarter resolution; a 1920x1080 source gives 480x270 buffers.
-            int widht = sourseTex.width / 4;
-            int height = sourseTex.height / 4;
+            int width = sourceTex.width / 4;
+            int height = sourceTex.height / 4;
 
             material.SetTexture("_Mask", mask);
             material.SetColor("_Color", mainColor);
@@ -38,21 +38,21 @@ public class FastBloom : PostEffectBase
             // is the intensity, and w is 0.8 minus threshold (threshold 0.5 gives 0.3).
             material.SetVector("_Parameter", new Vector4(blurSize * 1.5f, 0, intensity, 0.8f - threshold));
 
-            RenderTexture tempTex1 = RenderTexture.GetTemporary(widht, height, 0);
-            RenderTexture tempTex2 = RenderTexture.GetTemporary(widht, height, 0);
+            RenderTexture tempTex1 = RenderTexture.GetTemporary(width, height, 0);
+            RenderTexture tempTex2 = RenderTexture.GetTemporary(width, height, 0);
             tempTex1.filterMode = FilterMode.Bilinear;
 
-            Graphics.Blit(sourseTex, tempTex1, material, 0);
+            Graphics.Blit(sourceTex, tempTex1, material, 0);
             Graphics.Blit(tempTex1, tempTex2, material, 1);
             // Released before the next request so the pool can hand a buffer back for the next
             // pass.
             RenderTexture.ReleaseTemporary(tempTex1);
-            tempTex1 = RenderTexture.GetTemporary(widht, height, 0);
+            tempTex1 = RenderTexture.GetTemporary(width, height, 0);
             tempTex2.filterMode = FilterMode.Bilinear;
             Graphics.Blit(tempTex2, tempTex1, material, 2);
             // The blurred result must be bound as _Bloom before the composite pass reads it.
             material.SetTexture("_Bloom", tempTex1);
-            Graphics.Blit(sourseTex, destTex, material, 3);
+            Graphics.Blit(sourceTex, destTex, material, 3);
 
             // Both temporaries are freed only after the composite blit has used them.
             RenderTexture.ReleaseTemporary(tempTex1);
@@ -60,7 +60,7 @@ public class FastBloom : PostEffectBase
         }
         else
         {
-            Graphics.Blit(sourseTex, destTex);
+            Graphics.Blit(sourceTex, destTex);
         }
     }
 }

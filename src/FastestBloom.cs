@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Fast bloom
+// Fastest bloom
 
 public class FastestBloom : PostEffectBase
 {
@@ -38,22 +38,22 @@ public class FastestBloom : PostEffectBase
         // to be released.
         gameObject.GetComponent<Camera>().targetTexture = null;
 
-        int widht = m_renderTexture.width / 4;
+        int width = m_renderTexture.width / 4;
         int height = m_renderTexture.height / 4;
         material.SetTexture("_Mask", mask);
         material.SetColor("_Color", mainColor);
         material.SetColor("_BloomColor", bloomColor);
         material.SetVector("_Parameter", new Vector4(blurSize * 1.5f, 0, intensity, 0.8f - threshold));
 
-        RenderTexture tempTex1 = RenderTexture.GetTemporary(widht, height, 0);
-        RenderTexture tempTex2 = RenderTexture.GetTemporary(widht, height, 0);
+        RenderTexture tempTex1 = RenderTexture.GetTemporary(width, height, 0);
+        RenderTexture tempTex2 = RenderTexture.GetTemporary(width, height, 0);
         tempTex1.filterMode = FilterMode.Bilinear;
 
         Graphics.Blit(m_renderTexture, tempTex1, material, 0);
         Graphics.Blit(tempTex1, tempTex2, material, 1);
         RenderTexture.ReleaseTemporary(tempTex1);
 
-        tempTex1 = RenderTexture.GetTemporary(widht, height, 0);
+        tempTex1 = RenderTexture.GetTemporary(width, height, 0);
         tempTex2.filterMode = FilterMode.Bilinear;
         Graphics.Blit(tempTex2, tempTex1, material, 2);
         material.SetTexture("_Bloom", tempTex1);
