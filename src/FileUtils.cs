@@ -27,7 +27,7 @@ public class FileUtils : Singleton<FileUtils>
     /// Keyed by search root, then by lower-case name without extension, and lists every matching
     /// asset path. Each root is scanned once and is never rescanned.
     /// </summary>
-    Dictionary<string, Dictionary<string, List<string>>> m_searchPathCatch = new Dictionary<string, Dictionary<string, List<string>>>();
+    Dictionary<string, Dictionary<string, List<string>>> m_searchPathCache = new Dictionary<string, Dictionary<string, List<string>>>();
 
     public static string DefaultResRootPath
     {
@@ -176,7 +176,7 @@ public class FileUtils : Singleton<FileUtils>
     
     Dictionary<string, List<string>> GetPathFileInfo(string searchPath)
     {
-        if (!m_searchPathCatch.ContainsKey(searchPath))
+        if (!m_searchPathCache.ContainsKey(searchPath))
         {
             Dictionary<string, List<string>> fileInfo = new Dictionary<string, List<string>>();
             DirectoryInfo folder = new DirectoryInfo(searchPath);
@@ -208,9 +208,9 @@ public class FileUtils : Singleton<FileUtils>
                     }
                 }
             }
-            m_searchPathCatch.Add(searchPath, fileInfo);
+            m_searchPathCache.Add(searchPath, fileInfo);
         }
-        return m_searchPathCatch[searchPath];
+        return m_searchPathCache[searchPath];
     }
 
 #endregion
