@@ -72,13 +72,13 @@ public class FileUtils : Singleton<FileUtils>
 			// Paths are tried in list order and the first existing file wins. A path added with
 			// front therefore overrides paths added earlier. A miss is not cached, so each later
 			// call probes every path again.
-			foreach(var item in _searchPathArray) {
+			foreach(string item in _searchPathArray) {
 
-				if(((string)item).EndsWith("/")) {
-					fullpath = ((string)item) + filename;
+				if(item.EndsWith("/")) {
+					fullpath = item + filename;
 				}
 				else {
-					fullpath = ((string)item) + "/" + filename;
+					fullpath = item + "/" + filename;
 				}
 
 				if (IsFileExist(fullpath))
