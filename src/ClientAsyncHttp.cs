@@ -113,7 +113,7 @@ public class ClientAsyncHttp : MonoBehaviour
         // No keep-alive and no proxy, so each request opens its own direct connection.
         _webRequest.KeepAlive = false;
         _webRequest.Proxy = null;
-        _webRequest.BeginGetResponse(new AsyncCallback(OnRequestServerResponse), _webRequest);
+        _webRequest.BeginGetResponse(OnRequestServerResponse, _webRequest);
     }
 
 	private void OnRequestServerResponse(IAsyncResult ar)
